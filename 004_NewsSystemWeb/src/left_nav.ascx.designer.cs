@@ -1,0 +1,7 @@
+namespace NewsSystem.Web
+{
+    public partial class left_nav
+    {
+        protected global::System.Web.UI.WebControls.DataList dl_class;
+    }
+}
