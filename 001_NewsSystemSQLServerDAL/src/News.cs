@@ -128,7 +128,7 @@ namespace NewsSystem.SQLServerDAL
 				    new SqlParameter(PARM_TITLE, SqlDbType.VarChar, 200),
 				    new SqlParameter(PARM_BIGCLASS_ID, SqlDbType.Int),
                     new SqlParameter(PARM_AUTHOR, SqlDbType.VarChar, 50),
-				    new SqlParameter(PARM_CONTENT, SqlDbType.VarChar, 200),
+				    new SqlParameter(PARM_CONTENT, SqlDbType.VarChar),
 				    new SqlParameter(PARM_ADDTIME,SqlDbType.DateTime),
                     new SqlParameter(PARM_READCISHU,SqlDbType.Int)};
                 
@@ -165,7 +165,7 @@ namespace NewsSystem.SQLServerDAL
 				    new SqlParameter(PARM_TITLE, SqlDbType.VarChar,200),
 				    new SqlParameter(PARM_BIGCLASS_ID, SqlDbType.Int,4),
                     new SqlParameter(PARM_AUTHOR, SqlDbType.VarChar,50),
-				    new SqlParameter(PARM_CONTENT, SqlDbType.VarChar,200),
+				    new SqlParameter(PARM_CONTENT, SqlDbType.VarChar),
 				    new SqlParameter(PARM_ADDTIME,SqlDbType.DateTime),
                     new SqlParameter(PARM_NEWS_ID, SqlDbType.Int,4)};
                 

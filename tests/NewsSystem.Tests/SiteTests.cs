@@ -91,10 +91,10 @@ public class SiteTests(Site site) : IClassFixture<Site>
     }
 
     // Adds an article on AddNews.aspx and gives its id as the grid shows it.
-    static string AddArticle(Browser admin, string classId, string title)
+    static string AddArticle(Browser admin, string classId, string title, string? content = null)
     {
         var page = admin.Post(admin.Get("AddNews.aspx?Action=Add"),
-            ("tbx_title", title), ("tbx_author", "张三"), ("tbx_content", "内容" + title), ("ddl_class", classId), ("btn_value", "添加"));
+            ("tbx_title", title), ("tbx_author", "张三"), ("tbx_content", content ?? "内容" + title), ("ddl_class", classId), ("btn_value", "添加"));
         Assert.Contains("添加成功", page.Html);
         return Regex.Match(page.Html, $"<td>(\\d+)</td><td>{title}</td>").Groups[1].Value;
     }
@@ -156,11 +156,13 @@ public class SiteTests(Site site) : IClassFixture<Site>
     public void AddingAnArticleShowsItInTheGridAndOnTheHomePage()
     {
         var admin = Admin();
-        string name = Unique("类"), title = Unique("新增");
+        string name = Unique("类"), title = Unique("新增"), content = string.Concat(Enumerable.Repeat("正文", 150)) + title;
         string id = AddCategory(admin, name);
-        AddArticle(admin, id, title);
+        string newsId = AddArticle(admin, id, title, content);
         Assert.Contains($"<td>{title}</td><td>{name}</td>", admin.Get("AddNews.aspx?Action=Add").Html);
         Assert.Contains(title, new Browser().Get("Default.aspx?ID=" + id).Html);
+        // The whole body is stored, however long.
+        Assert.Contains(content, new Browser().Get("ReadNews.aspx?id=" + newsId).Html);
     }
 
     [Fact]
@@ -168,14 +170,16 @@ public class SiteTests(Site site) : IClassFixture<Site>
     {
         var admin = Admin();
         string first = AddCategory(admin, Unique("类")), second = AddCategory(admin, Unique("类"));
-        string title = Unique("编辑前"), changed = Unique("编辑后");
+        string title = Unique("编辑前"), changed = Unique("编辑后"), content = string.Concat(Enumerable.Repeat("新内容", 100)) + changed;
         string newsId = AddArticle(admin, second, title);
         var form = admin.Get($"AddNews.aspx?Action=Edit&id={newsId}");
         Assert.Contains($"value=\"{title}\"", form.Html);
         Assert.Contains($"<option selected=\"selected\" value=\"{second}\">", form.Html);
-        var page = admin.Post(form, ("tbx_title", changed), ("tbx_author", "李四"), ("tbx_content", "新内容"), ("ddl_class", first), ("btn_value", "编辑"));
+        var page = admin.Post(form, ("tbx_title", changed), ("tbx_author", "李四"), ("tbx_content", content), ("ddl_class", first), ("btn_value", "编辑"));
         Assert.Contains("编辑成功", page.Html);
-        Assert.Contains("作者：李四", new Browser().Get("ReadNews.aspx?id=" + newsId).Html);
+        var read = new Browser().Get("ReadNews.aspx?id=" + newsId).Html;
+        Assert.Contains("作者：李四", read);
+        Assert.Contains(content, read);
         Assert.Contains(changed, new Browser().Get("Default.aspx?ID=" + first).Html);
     }
 
