@@ -14,7 +14,11 @@ namespace NewsSystem.Web
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            
+            if (Session["AdminLevel"] == null || Session["AdminLevel"].ToString() != "1")
+            {
+                Response.Redirect("login.aspx");
+            }
+
             Bind_dl();
 
             if (!IsPostBack)
@@ -22,11 +26,6 @@ namespace NewsSystem.Web
                 Bind_ddl();
                 Bind_GridView();
                 btn_value.Text = "添加";
-
-                if (Session["AdminLevel"] == null || Session["AdminLevel"].ToString() != "1")
-                {
-                    Response.Redirect("login.aspx");
-                }
 
                 string action;
                 action = Request.QueryString["Action"];

@@ -14,14 +14,14 @@ namespace NewsSystem.Web
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["AdminLevel"] == null || Session["AdminLevel"].ToString() != "1")
+            {
+                Response.Redirect("login.aspx");
+            }
+
             if (!IsPostBack)
             {
                 btn_value.Text = "添加";
-
-                if (Session["AdminLevel"] == null || Session["AdminLevel"].ToString() != "1")
-                {
-                    Response.Redirect("login.aspx");
-                }
 
                 string action;
                 action = Request.QueryString["Action"];

@@ -190,6 +190,12 @@ public class SiteTests(Site site) : IClassFixture<Site>
         string title = Unique("删除");
         AddArticle(admin, AddCategory(admin, Unique("类")), title);
         var grid = admin.Get("AddNews.aspx?Action=Add");
+        // Once the admin has logged out, the page still open in the browser deletes nothing.
+        admin.Get("AddNews.aspx?Action=Logout");
+        Assert.Equal("/login.aspx", admin.Post(grid, DeleteLink(grid, title)).Url.AbsolutePath);
+        admin = Admin();
+        grid = admin.Get("AddNews.aspx?Action=Add");
+        Assert.Contains(title, grid.Html);
         var page = admin.Post(grid, DeleteLink(grid, title));
         Assert.Contains("删除成功", page.Html);
         Assert.DoesNotContain(title, page.Html);
@@ -246,6 +252,11 @@ public class SiteTests(Site site) : IClassFixture<Site>
         string name = Unique("待删类"), title = Unique("随类删除");
         AddArticle(admin, AddCategory(admin, name), title);
         var grid = admin.Get("AdminClass.aspx?Action=Add");
+        admin.Get("AdminClass.aspx?Action=Logout");
+        Assert.Equal("/login.aspx", admin.Post(grid, DeleteLink(grid, name)).Url.AbsolutePath);
+        admin = Admin();
+        grid = admin.Get("AdminClass.aspx?Action=Add");
+        Assert.Contains(name, grid.Html);
         var page = admin.Post(grid, DeleteLink(grid, name));
         Assert.Contains("删除成功", page.Html);
         Assert.DoesNotContain(name, page.Html);
