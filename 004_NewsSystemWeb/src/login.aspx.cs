@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -18,10 +19,15 @@ namespace NewsSystem.Web
         {
             if (tbx_name.Text != ""&&tbx_pwd.Text!="")
             {
-                 if(tbx_name.Text=="admin"&&tbx_pwd.Text=="admin")
+                 if(tbx_name.Text==ConfigurationManager.AppSettings["AdminName"]&&tbx_pwd.Text==ConfigurationManager.AppSettings["AdminPassword"])
                 {
                     Session["AdminLevel"] = 1;
                     Response.Redirect("AddNews.aspx?Action=Add");
+                }
+                else
+                {
+                    Message.Visible = true;
+                    Message.Text = "用户名或密码错误！";
                 }
             }
             else
