@@ -138,7 +138,7 @@ namespace NewsSystem.Web
 
         protected void btn_value_Click(object sender, EventArgs e)
         {
-            string action = Request.QueryString["Action"].ToString();//添加或编辑
+            string action = Request.QueryString["Action"] ?? "Add";//添加或编辑
             string id = lblID.Text.Trim();
             string title = tbx_title.Text.Trim();
             string author = tbx_author.Text.Trim();

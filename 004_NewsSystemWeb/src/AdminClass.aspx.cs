@@ -61,7 +61,7 @@ namespace NewsSystem.Web
 
         protected void btn_value_Click(object sender, EventArgs e)
         {
-            string action = Request.QueryString["Action"].ToString();//添加或编辑
+            string action = Request.QueryString["Action"] ?? "Add";//添加或编辑
             string bigclassname = tbx_class.Text;
             string id = LblBigClassID.Text;
 

@@ -19,7 +19,7 @@ namespace NewsSystem.Web
                 int id;//新闻ID
                 if (Request.QueryString["ID"] != null)
                 {
-                    id = System.Convert.ToInt32(Request.QueryString["ID"].ToString());
+                    int.TryParse(Request.QueryString["ID"], out id);
                 }
                 else
                 {

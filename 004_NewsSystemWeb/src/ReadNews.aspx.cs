@@ -14,7 +14,8 @@ namespace NewsSystem.Web
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            int id = System.Convert.ToInt32(Request.QueryString["id"].ToString());
+            int id;
+            int.TryParse(Request.QueryString["id"], out id);
             UpdateReadCishu(id);
             Read_News(id);
         }
