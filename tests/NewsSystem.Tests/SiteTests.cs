@@ -107,6 +107,16 @@ public class SiteTests(Site site) : IClassFixture<Site>
         return [("__EVENTTARGET", link.Groups[1].Value), ("__EVENTARGUMENT", link.Groups[2].Value)];
     }
 
+    // Another admin opens the grid on page, logs out and then clicks the delete link for text on the
+    // page still open: that lands on login.aspx.
+    static void DeleteAfterLogoutGoesToLogin(string page, string text)
+    {
+        var stale = Admin();
+        var grid = stale.Get(page + "?Action=Add");
+        stale.Get(page + "?Action=Logout");
+        Assert.Equal("/login.aspx", stale.Post(grid, DeleteLink(grid, text)).Url.AbsolutePath);
+    }
+
     [Fact]
     public void HomePageListsTheCategoriesAndTheArticlesOfOne()
     {
@@ -189,12 +199,9 @@ public class SiteTests(Site site) : IClassFixture<Site>
         var admin = Admin();
         string title = Unique("删除");
         AddArticle(admin, AddCategory(admin, Unique("类")), title);
-        var grid = admin.Get("AddNews.aspx?Action=Add");
         // Once the admin has logged out, the page still open in the browser deletes nothing.
-        admin.Get("AddNews.aspx?Action=Logout");
-        Assert.Equal("/login.aspx", admin.Post(grid, DeleteLink(grid, title)).Url.AbsolutePath);
-        admin = Admin();
-        grid = admin.Get("AddNews.aspx?Action=Add");
+        DeleteAfterLogoutGoesToLogin("AddNews.aspx", title);
+        var grid = admin.Get("AddNews.aspx?Action=Add");
         Assert.Contains(title, grid.Html);
         var page = admin.Post(grid, DeleteLink(grid, title));
         Assert.Contains("删除成功", page.Html);
@@ -251,11 +258,8 @@ public class SiteTests(Site site) : IClassFixture<Site>
         var admin = Admin();
         string name = Unique("待删类"), title = Unique("随类删除");
         AddArticle(admin, AddCategory(admin, name), title);
+        DeleteAfterLogoutGoesToLogin("AdminClass.aspx", name);
         var grid = admin.Get("AdminClass.aspx?Action=Add");
-        admin.Get("AdminClass.aspx?Action=Logout");
-        Assert.Equal("/login.aspx", admin.Post(grid, DeleteLink(grid, name)).Url.AbsolutePath);
-        admin = Admin();
-        grid = admin.Get("AdminClass.aspx?Action=Add");
         Assert.Contains(name, grid.Html);
         var page = admin.Post(grid, DeleteLink(grid, name));
         Assert.Contains("删除成功", page.Html);
