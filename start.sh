@@ -5,7 +5,7 @@
 set -e
 cd "$(dirname "$0")"
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
-dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll "${NEWS_DB:-news.db}" 001_NewsSystemSQLServerDAL/NewsSystem.sql &
-fastcgi-mono-server4 --applications=/:"$PWD/004_NewsSystemWeb/src" --socket=tcp:127.0.0.1:9000 &
-nginx -p "$PWD/" -c 004_NewsSystemWeb/nginx.conf -g "daemon off;" &
+dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll "${NEWS_DB:-news.db}" NewsSystem.SQLServerDAL/NewsSystem.sql &
+fastcgi-mono-server4 --applications=/:"$PWD/NewsSystem.Web" --socket=tcp:127.0.0.1:9000 &
+nginx -p "$PWD/" -c nginx.conf -g "daemon off;" &
 wait

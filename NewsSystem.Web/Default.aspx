@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="_Default.aspx.cs" Inherits="NewsSystem.Web._Default" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Default.aspx.cs" Inherits="NewsSystem.Web._Default" %>
 <%@ Register Src="left_nav.ascx" TagName="left_nav" TagPrefix="uc1" %>
 <%@ Register Src="NewsList.ascx" TagName="NewsList" TagPrefix="uc1" %>
 <%@ Register Src="bottom.ascx" TagName="bottom" TagPrefix="uc1" %>
