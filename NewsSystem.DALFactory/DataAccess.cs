@@ -30,8 +30,7 @@ namespace NewsSystem.DALFactory
 			string ClassNamespace = path + ".BigClass";	
 			// CreateInstance returns null when the type is missing, so the caller gets null
 			// instead of an exception.
-			object objType = Assembly.Load(path).CreateInstance(ClassNamespace);				
-			return (IBigClass)objType;		
+			return (IBigClass)Assembly.Load(path).CreateInstance(ClassNamespace);
 		}
 
 		/// <summary>        
@@ -41,8 +40,7 @@ namespace NewsSystem.DALFactory
 		public static INews CreateNews()
 		{
 			string ClassNamespace = path + ".News";	
-			object objType = Assembly.Load(path).CreateInstance(ClassNamespace);				
-			return (INews)objType;		
+			return (INews)Assembly.Load(path).CreateInstance(ClassNamespace);
 		}
 
     }

@@ -39,11 +39,9 @@ namespace NewsSystem.SQLServerDAL
             IList<BigClassInfo> bigClassList = new List<BigClassInfo>();
             using (SqlDataReader dr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, SQL_SELECT_BIGCLASSES, null))
             {
-                BigClassInfo temp;
                 while (dr.Read())
                 {
-                    temp = new BigClassInfo(dr.GetInt32(0), dr.GetString(1));
-                    bigClassList.Add(temp);
+                    bigClassList.Add(new BigClassInfo(dr.GetInt32(0), dr.GetString(1)));
                 }
             }
             return bigClassList;

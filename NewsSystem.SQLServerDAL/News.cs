@@ -52,13 +52,11 @@ namespace NewsSystem.SQLServerDAL
             IList<NewsInfo> news = new List<NewsInfo>();
             using (SqlDataReader dr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, SQL_SELECT_NEWS_NO_BIGCLASS,null))
             {
-                NewsInfo temp;
                 while (dr.Read())
                 {
                     // The ordinals follow the SELECT column order. GetString and GetDateTime throw
                     // on a NULL column, so those columns must hold values.
-                    temp = new NewsInfo(dr.GetInt32(0),  dr.GetInt32(1),  dr.GetString(2),  dr.GetString(3),  dr.GetString(4),  dr.GetDateTime(5),  dr.GetString(6),  dr.GetInt32(7));
-                    news.Add(temp);
+                    news.Add(new NewsInfo(dr.GetInt32(0),  dr.GetInt32(1),  dr.GetString(2),  dr.GetString(3),  dr.GetString(4),  dr.GetDateTime(5),  dr.GetString(6),  dr.GetInt32(7)));
                 }
             }
             return news;
@@ -72,11 +70,9 @@ namespace NewsSystem.SQLServerDAL
             parm.Value = bigClassID;
             using (SqlDataReader dr = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction,CommandType.Text,SQL_SELECT_NEWS_BY_BIGCLASS,parm))
             {
-                NewsInfo temp;
                 while (dr.Read())
                 {
-                    temp=new NewsInfo(dr.GetInt32(0),  dr.GetInt32(1),  dr.GetString(2),  dr.GetString(3),  dr.GetString(4),  dr.GetDateTime(5),  dr.GetString(6),  dr.GetInt32(7));
-                    news.Add(temp);             
+                    news.Add(new NewsInfo(dr.GetInt32(0),  dr.GetInt32(1),  dr.GetString(2),  dr.GetString(3),  dr.GetString(4),  dr.GetDateTime(5),  dr.GetString(6),  dr.GetInt32(7)));
                 }
             }
 

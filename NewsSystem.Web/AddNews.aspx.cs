@@ -57,8 +57,7 @@ namespace NewsSystem.Web
             int id2 = int.Parse(id);
 
             NewsSystem.BLL.News news = new NewsSystem.BLL.News();
-            NewsInfo n = new NewsInfo();
-            n = news.GetNews(id2);
+            NewsInfo n = news.GetNews(id2);
 
             lblID.Text = id;
             tbx_title.Text = n.Title;
@@ -113,9 +112,8 @@ namespace NewsSystem.Web
             else
             {  //说明编辑,让ddl等于当前的id
                 int id2 = int.Parse(id);
-                NewsInfo news = null;
                 NewsSystem.BLL.News n = new NewsSystem.BLL.News();
-                news = n.GetNews(id2);
+                NewsInfo news = n.GetNews(id2);
                 ddl_class.SelectedValue = news.BigClassID.ToString();
             }
             ddl_class.DataBind();
